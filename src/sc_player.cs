@@ -1772,9 +1772,9 @@ public class sc_player : MonoBehaviour
         for (int i = 0; i < this.game_sc.man.Count; i++) 
         {
             temp_enemy = this.game_sc.man[i];
-            // The man list can contain this object's own transform, which must never become its
-            // own target.
-            if (temp_enemy != ((Component)this).transform) 
+            // The man list holds the player's own transform, which must never become his own
+            // target.
+            if (temp_enemy != this.player) 
             {
                 // Dead men are skipped so the lock never lands on a corpse.
                 if (((sc_man)((Component)temp_enemy).GetComponent(typeof(sc_man))).health > 0) 

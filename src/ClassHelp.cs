@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ClassHelp
+{
+	public string text;
+	public GUIStyle gstyle;
+}
