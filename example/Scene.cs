@@ -132,7 +132,9 @@ public class Scene
         p.inv_band = Add<gui_inventory>("inv_band", hud);
         p.tex_wanted_stars = Enumerable.Range(0, 6).Select(i => new Texture2D(1, 1)).ToArray();
         p.cross_texture = new[] { blank, new Texture2D(1, 1) };
-        p.tex_hit = p.tex_healthbar1 = p.tex_healthbar2 = blank;
+        p.tex_hit = new Texture2D(1, 1);
+        p.tex_healthbar1 = new Texture2D(1, 1);
+        p.tex_healthbar2 = new Texture2D(1, 1);
 
         s.minimap = Add<sc_minimap>("Minimap");
         Add<Camera>("MiniCamera", s.minimap.transform);

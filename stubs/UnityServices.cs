@@ -111,8 +111,11 @@ namespace UnityEngine
             foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>()) r.transform.position += r.velocity * Time.deltaTime;
             Run("Update");
             Run("LateUpdate");
-            for (var due = invokes.Where(i => i.due <= Time.time).ToList(); due.Count > 0; due = invokes.Where(i => i.due <= Time.time).ToList())
-                foreach (var i in due) { invokes.Remove(i); if (i.target) Call(i.target, i.method); }
+            for (var i = Due(); i.target is object; i = Due())
+            {
+                invokes.Remove(i);
+                if (i.target) Call(i.target, i.method);
+            }
             foreach (var d in destroys.Where(d => d.due <= Time.time).ToList()) { destroys.Remove(d); Object.Destroy(d.target); }
             GUI.drawn.Clear();
             Run("OnGUI");
@@ -144,6 +147,8 @@ namespace UnityEngine
             AudioSource.played.Clear();
             Application.levelAsked = null;
         }
+
+        static (MonoBehaviour target, string method, float due) Due() => invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).FirstOrDefault();
 
         static List<MonoBehaviour> Live() => GameObject.scene.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
 
