@@ -164,8 +164,10 @@ public class Scene
         s.house.script_input = s.input;
         s.house.text = Text("Buy the house?", "House bought", "Saved", "Save");
         s.house.input_house = panel;
-        foreach (string n in new[] { "object_0", "object_1", "icon_0", "icon_1" })
-            typeof(sc_house).GetField(n).SetValue(s.house, Make(n, s.house.transform).transform);
+        s.house.object_0 = Make("object_0", s.house.transform).transform;
+        s.house.object_1 = Make("object_1", s.house.transform).transform;
+        s.house.icon_0 = Make("icon_0", s.house.transform).transform;
+        s.house.icon_1 = Make("icon_1", s.house.transform).transform;
         sc_vehicle car = Car("Car", Vector3.zero);
         Host.Prefab(car.gameObject);
         sc_car_spawner spawner = Add<sc_car_spawner>("spawn_car", s.house.transform, new Vector3(5, 0, 0));

@@ -59,8 +59,8 @@ namespace UnityEngine
         public static int Range(int min, int max) => rng.Next(min, max);
     }
 
-    public class GUIStyleState { public Color textColor = Color.white; }
-    public class GUIStyle { public GUIStyleState normal = new GUIStyleState(); }
+    [Serializable] public class GUIStyleState { public Color textColor = Color.white; }
+    [Serializable] public class GUIStyle { public GUIStyleState normal = new GUIStyleState(); }
 
     /// <summary>Immediate-mode GUI; every draw of a frame is recorded in drawn.</summary>
     public static class GUI
