@@ -56,9 +56,7 @@ namespace UnityEngine
             GameObject copy = CloneTree(source, null, map);
             copy.name = source.name + "(Clone)";
             foreach (var pair in map.ToList())
-                if (pair.Key is Component from && !(from is Transform))
-                    foreach (FieldInfo f in from.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-                        f.SetValue(pair.Value, CopyValue(f.GetValue(from), map));
+                if (pair.Key is Component from && !(from is Transform)) CopyFields(from, pair.Value, map);
             return map[original];
         }
 
@@ -101,11 +99,16 @@ namespace UnityEngine
             if (v != null && !(v is string) && v.GetType().IsClass && v.GetType().IsSerializable)
             {
                 object n = Activator.CreateInstance(v.GetType());
-                foreach (FieldInfo f in v.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
-                    f.SetValue(n, CopyValue(f.GetValue(v), map));
+                CopyFields(v, n, map);
                 return n;
             }
             return v;
+        }
+
+        static void CopyFields(object from, object to, Dictionary<Object, Object> map)
+        {
+            foreach (FieldInfo f in from.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+                f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
     }
 
@@ -326,7 +329,7 @@ namespace UnityEngine
                 Vector3 oc = origin - c.transform.TransformPoint(s ? s.center : Vector3.zero);
                 float b = Vector3.Dot(oc, d), disc = b * b - Vector3.Dot(oc, oc) + r * r;
                 if (oc.magnitude < r || disc < 0) continue;
-                float t = b * -1 - (float)Math.Sqrt(disc);
+                float t = -b - (float)Math.Sqrt(disc);
                 if (t < 0 || t > maxDistance || (hit.collider && t >= hit.distance)) continue;
                 hit = new RaycastHit { point = origin + d * t, distance = t, collider = c, transform = c.transform };
             }
