@@ -157,11 +157,12 @@ public class sc_man : MonoBehaviour
 		if (health > 0) return;
 		death = true;
 		doing = "death";
+		sc_man killer = _attacker ? _attacker.GetComponent<sc_man>() : null;
 		if (player) player_sc.PlayerDeath();
-		else if (_attacker && _attacker.GetComponent<sc_man>() && _attacker.GetComponent<sc_man>().player)
+		else if (killer && killer.player)
 		{
-			_attacker.GetComponent<sc_man>().wanted_score += 100;
-			_attacker.GetComponent<sc_man>().danger = true;
+			killer.wanted_score += 100;
+			killer.danger = true;
 		}
 	}
 	public virtual void AddHP(int _health)
@@ -195,14 +196,16 @@ public class sc_man : MonoBehaviour
 	{
 		sc_vehicle best = null;
 		ClassPlace seat = null;
+		float nearest = 10;
 		foreach (sc_vehicle v in FindObjectsOfType<sc_vehicle>())
 		{
 			ClassPlace free = _drive && !v.place[v.place_drive].man ? v.place[v.place_drive] : Array.Find(v.place, p => !p.man);
 			float distance = Vector3.Distance(v.transform.position, transform.position);
-			if (free != null && distance < 10 && (best == null || distance < Vector3.Distance(best.transform.position, transform.position)))
+			if (free != null && distance < nearest)
 			{
 				best = v;
 				seat = free;
+				nearest = distance;
 			}
 		}
 		if (best == null || death) return;
