@@ -130,7 +130,7 @@ public class Scene
         p.but_aim = Add<Button>("but_aim", hud);
         p.but_parachute = Add<Button>("but_parachute", hud);
         p.inv_band = Add<gui_inventory>("inv_band", hud);
-        p.tex_wanted_stars = Enumerable.Range(0, 6).Select(i => new Texture2D(1, 1)).ToArray();
+        p.tex_wanted_stars = Enumerable.Range(0, 7).Select(i => new Texture2D(1, 1)).ToArray();
         p.cross_texture = new[] { blank, new Texture2D(1, 1) };
         p.tex_hit = new Texture2D(1, 1);
         p.tex_healthbar1 = new Texture2D(1, 1);

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-/// <summary>A touch button: down_pressed holds for the frame of a press.</summary>
+/// <summary>A touch button: down_pressed holds for the frame of a press, even when the button is hidden in it.</summary>
 [Serializable]
 public class Button : MonoBehaviour
 {
@@ -13,6 +13,10 @@ public class Button : MonoBehaviour
 		return down_pressed;
 	}
 	public virtual void LateUpdate()
+	{
+		down_pressed = false;
+	}
+	public virtual void OnDisable()
 	{
 		down_pressed = false;
 	}

@@ -84,7 +84,7 @@ public class sc_man : MonoBehaviour
 		}
 		else
 		{
-			if (doing == "ragdoll" && doing_timer > 3) doing = "";
+			if ((doing == "ragdoll" && doing_timer > 3) || (doing == "fight" && doing_timer > 0.5f)) doing = "";
 			if (!moved)
 			{
 				body.velocity = new Vector3(0, body.velocity.y, 0);
@@ -114,11 +114,15 @@ public class sc_man : MonoBehaviour
 		body.velocity = new Vector3(body.velocity.x, 5, body.velocity.z);
 		doing = "fall";
 	}
-	/// <summary>A melee blow toward _angle: the nearest living character within 2 units in front is hit.</summary>
+	/// <summary>
+	/// A melee blow toward _angle, over after 0.5 s: the nearest living character within 2 units in
+	/// front is hit.
+	/// </summary>
 	public virtual void Fight(int _kind, float _angle)
 	{
 		if (death || doing == "sit_vehicle" || doing == "go_to_vehicle") return;
 		transform.eulerAngles = new Vector3(0, _angle, 0);
+		doing_timer = 0;
 		doing = "fight";
 		Vector3 forward = transform.TransformDirection(Vector3.forward);
 		foreach (Transform other in game_sc.man)
@@ -138,7 +142,7 @@ public class sc_man : MonoBehaviour
 	}
 	/// <summary>
 	/// Armour takes the damage first, then health. At 0 health the character dies, once; a kill by
-	/// the player raises the player's wanted level.
+	/// the player raises the player's wanted level, up to 600.
 	/// </summary>
 	public virtual void Damage(int _damage, int _type, Vector3 _point, Vector3 _force, Transform _attacker)
 	{
@@ -161,7 +165,7 @@ public class sc_man : MonoBehaviour
 		if (player) player_sc.PlayerDeath();
 		else if (killer && killer.player)
 		{
-			killer.wanted_score += 100;
+			killer.wanted_score = Math.Min(killer.wanted_score + 100, 600);
 			killer.danger = true;
 		}
 	}
@@ -215,23 +219,37 @@ public class sc_man : MonoBehaviour
 		can_doing = 0;
 		doing = "go_to_vehicle";
 	}
+	/// <summary>
+	/// Takes the kept seat; a driver starts the engine. The player gets the car controls and the
+	/// vehicle's first camera.
+	/// </summary>
 	void SitVehicle()
 	{
 		sc_vehicle v = vehicle.GetComponent<sc_vehicle>();
-		if (vehicle_place == v.place[v.place_drive]) v.driver = transform;
+		if (vehicle_place == v.place[v.place_drive])
+		{
+			v.driver = transform;
+			v.EngineStart();
+		}
 		can_doing = 3;
 		doing = "sit_vehicle";
+		if (!player) return;
+		player_sc.input_man_sc.car_control.gameObject.SetActive(true);
+		player_sc.input_man_sc.backCameraButton.gameObject.SetActive(true);
+		player_sc.input_man_sc.backCameraButton2.gameObject.SetActive(true);
+		player_sc.NextCameraVehicle(0, true);
 	}
 	/// <summary>Gives up walking to a vehicle.</summary>
 	public virtual void Move()
 	{
 		if (doing == "go_to_vehicle") LeaveVehicle();
 	}
-	/// <summary>Frees the seat and stands beside the vehicle, on its left.</summary>
+	/// <summary>Frees the seat and stands beside the vehicle, on its left; the player's camera comes back to him.</summary>
 	public virtual void GoOutVehicle()
 	{
 		transform.position = vehicle.TransformPoint(new Vector3(-2, 0, 0));
 		LeaveVehicle();
+		if (player) player_sc.CameraCharacter();
 	}
 	void LeaveVehicle()
 	{

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The weapons a character holds. Slot 0 is the hands. A shot request (fire) lasts one frame; the
-/// held gun shoots at target_pos at its rate, spending bullets, and reloads from its clips.
+/// held gun shoots at target_pos, its shots spaced by its rate, spending bullets, and reloads from
+/// its clips.
 /// </summary>
 [Serializable]
 public class sc_weapon : MonoBehaviour
@@ -16,7 +17,7 @@ public class sc_weapon : MonoBehaviour
 	public bool reload;
 	public float reload_time = 1.5f;
 	sc_weapon_info script_weapinfo;
-	float fire_timer;
+	float fire_timer = float.PositiveInfinity;
 	float reload_timer;
 
 	public virtual void Start()

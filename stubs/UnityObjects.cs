@@ -130,7 +130,19 @@ namespace UnityEngine
         public Transform transform => (Transform)components[0];
         public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         public bool active => activeInHierarchy;
-        public void SetActive(bool value) => activeSelf = value;
+
+        /// <summary>Going inactive sends OnDisable to the enabled behaviours that were active, as Unity does.</summary>
+        public void SetActive(bool value)
+        {
+            if (!value && activeInHierarchy) Disabled();
+            activeSelf = value;
+        }
+
+        void Disabled()
+        {
+            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().Where(b => b.enabled).ToList()) Host.Call(b, "OnDisable");
+            foreach (Transform child in transform.children.ToList()) if (child.gameObject.activeSelf) child.gameObject.Disabled();
+        }
 
         public T AddComponent<T>() where T : Component, new()
         {
@@ -179,7 +191,18 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
+        bool _enabled = true;
+
+        /// <summary>Disabling an active behaviour sends it OnDisable, as Unity does.</summary>
+        public bool enabled
+        {
+            get => _enabled;
+            set
+            {
+                if (_enabled && !value && gameObject.activeInHierarchy && this is MonoBehaviour b) Host.Call(b, "OnDisable");
+                _enabled = value;
+            }
+        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -269,7 +292,9 @@ namespace UnityEngine
         public Vector3 velocity;
         public float mass = 1;
         public Vector3 centerOfMass;
-        public void AddForce(Vector3 force) => velocity += force / mass * Time.deltaTime;
+        /// <summary>Forces gather here until the host's physics step applies and clears them.</summary>
+        internal Vector3 force;
+        public void AddForce(Vector3 force) => this.force += force;
     }
 
     public class Animator : Behaviour { }

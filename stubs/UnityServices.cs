@@ -100,7 +100,8 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         /// <summary>Runs one frame of dt seconds: Awake and Start once, FixedUpdate, the rigidbodies'
-        /// step, Update, LateUpdate, the Invokes and delayed Destroys that fall due, then OnGUI.</summary>
+        /// step (gathered forces, then velocity), Update, LateUpdate, the Invokes and delayed
+        /// Destroys that fall due, then OnGUI.</summary>
         public static void Frame(float dt)
         {
             Time.deltaTime = dt * Time.timeScale;
@@ -108,7 +109,12 @@ namespace UnityEngine
             foreach (MonoBehaviour b in Live()) if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
             foreach (MonoBehaviour b in Live()) if (b.enabled && !b.started) { b.started = true; Call(b, "Start"); }
             Run("FixedUpdate");
-            foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>()) r.transform.position += r.velocity * Time.deltaTime;
+            foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>())
+            {
+                r.velocity += r.force / r.mass * Time.deltaTime;
+                r.force = Vector3.zero;
+                r.transform.position += r.velocity * Time.deltaTime;
+            }
             Run("Update");
             Run("LateUpdate");
             for (var i = Due(); i.target is object; i = Due())

@@ -7,7 +7,8 @@ public class ControlTests : GameTest
     public void TouchRunsShootsJumpsAndBoards()
     {
         Run(0.1f);
-        s.weapon.WeaponGive(1, false, 0, 0);
+        s.weapon.WeaponGive(2, false, 0, 0);
+        s.man.GiveParachute();
         sc_man foe = Scene.Man("Foe", new Vector3(0.4f, 0, 8));
         s.input.movement = new Vector2(0, -1);
         Run(0.2f);
@@ -20,15 +21,20 @@ public class ControlTests : GameTest
         s.input.fire = true;
         Run(0.5f);
         s.input.fire = false;
-        int spent = 12 - s.weapon.weapon[1].bullets;
-        Assert.True(spent > 0);
-        Assert.Equal(1000 - 100 * spent, foe.health);
+        Assert.Equal((4, 500), (s.weapon.weapon[1].bullets, foe.health));
         s.input.jump = true;
         Run(0.1f);
         Assert.Equal("fall", s.man.doing);
         Assert.True(s.player.position.y > 0);
+        s.player_sc.but_parachute.down_pressed = true;
+        Run(0.02f);
+        Assert.Equal("parachute", s.man.doing);
         Run(1.5f);
         Assert.Equal(("", 0f), (s.man.doing, s.player.position.y));
+        s.input.jump = true;
+        Run(0.1f);
+        Assert.Equal("fall", s.man.doing);
+        Run(1.5f);
         sc_vehicle car = Scene.Car("Car", s.player.position + new Vector3(3, 0, 0));
         Run(0.02f);
         s.input.sit_car = true;
@@ -53,6 +59,10 @@ public class ControlTests : GameTest
         Run(0.02f);
         Assert.Equal(900, foe.health);
         Assert.Same(s.player, foe.enemy);
+        Run(0.5f);
+        s.input.jump = true;
+        Run(0.02f);
+        Assert.Equal("fall", s.man.doing);
     }
 
     [Fact]
@@ -99,6 +109,9 @@ public class ControlTests : GameTest
         Tap(KeyCode.E);
         Run(1f);
         Assert.Same(s.player, car.driver);
+        Assert.True(car.engine_work);
+        Tap(KeyCode.P);
+        Assert.False(car.engine_work);
         Tap(KeyCode.P);
         Assert.True(car.engine_work);
         Input.axes["Vertical"] = 1;
@@ -133,20 +146,24 @@ public class ControlTests : GameTest
         Run(1f);
         Assert.Same(car.place[1], friend.vehicle_place);
         Assert.Same(s.player, car.driver);
-        car.EngineStart();
+        Assert.True(s.input.car_control.gameObject.activeSelf && s.input.backCameraButton.gameObject.activeSelf && s.input.backCameraButton2.gameObject.activeSelf);
+        Assert.Same(s.cam.cameras_vehicle[0], s.cam.camera_type);
         s.input.car_forward = true;
         Run(0.04f);
         Assert.InRange(car.throttle, 0.5f, 1);
         s.input.car_left = true;
         Run(0.02f);
         Assert.InRange(car.steer, -0.2f, -0.05f);
+        car.camera_type[1].target = Scene.Make("rear", car.transform).transform;
         s.input.camera = true;
         Run(0.02f);
         Assert.Equal(1, s.cam.index);
         Assert.Same(s.cam.cameras_vehicle[1], s.cam.camera_type);
+        Assert.Same(car.camera_type[1].target, s.cam.target);
         s.input.sit_car = true;
         Run(0.02f);
         Assert.Equal(("", ""), (s.man.doing, friend.doing));
         Assert.Null(car.place[1].man);
+        Assert.Same(s.player, s.cam.target);
     }
 }

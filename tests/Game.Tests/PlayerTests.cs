@@ -42,6 +42,11 @@ public class PlayerTests : GameTest
         Assert.False(p.label_cross.enabled);
         Assert.Equal(2, s.cam.index);
         Assert.Contains(GUI.drawn, d => d.texture == p.cross_texture[1] && d.rect.width == Screen.height);
+        sc_man[] foes = Enumerable.Range(0, 5).Select(i => Scene.Man("Foe", new Vector3(i * 3, 0, -30))).ToArray();
+        Run(0.02f);
+        foreach (sc_man foe in foes) foe.Damage(2000, 0, Vector3.zero, Vector3.zero, s.player);
+        Run(0.02f);
+        Assert.Same(p.tex_wanted_stars[6], p.label_stars.texture);
     }
 
     [Fact]

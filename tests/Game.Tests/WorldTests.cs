@@ -52,6 +52,9 @@ public class WorldTests : GameTest
     [Fact]
     public void AHouseIsBoughtAndSavedAsTheStart()
     {
+        sc_house second = Object.Instantiate(s.house);
+        second.index = 2;
+        second.transform.position = new Vector3(0, 0, -12);
         Run(0.1f);
         s.player_sc.money = 20000;
         s.player.position = s.house.transform.position;
@@ -72,6 +75,10 @@ public class WorldTests : GameTest
         PlayerPrefs.SetInt("start_house2", 0);
         Run(0.1f);
         Assert.Empty(Object.FindObjectsOfType<sc_vehicle>());
+        s.player.position = second.transform.position;
+        Run(0.1f);
+        Assert.Equal((0, 10000), (PlayerPrefs.GetInt("house_2"), s.player_sc.money));
+        Assert.True(s.house.input_house.gameObject.activeSelf);
     }
 
     [Fact]
@@ -302,7 +309,7 @@ public class WorldTests : GameTest
         var water = Scene.Add<sc_water_physic>("Water", null, new Vector3(0, 10, 0));
         water.sound_hit = new AudioClip();
         water.force = 10;
-        sc_man swimmer = Scene.Man("Swimmer", new Vector3(0, 8, 0));
+        sc_man swimmer = Scene.Man("Swimmer", new Vector3(0, 9.5f, 0));
         Run(0.1f);
         Rigidbody rb = swimmer.GetComponent<Rigidbody>();
         Collider c = swimmer.GetComponent<Collider>();
@@ -313,8 +320,9 @@ public class WorldTests : GameTest
         water.SendMessage("OnTriggerEnter", c);
         Assert.Equal(1f, AudioSource.played.Single().volume);
         water.SendMessage("OnTriggerStay", c);
+        Run(0.02f);
         Assert.Equal("swim", swimmer.doing);
-        Assert.True(rb.velocity.y > -6);
+        Assert.Equal(-1.7f, rb.velocity.y, 3);
     }
 
     [Fact]
