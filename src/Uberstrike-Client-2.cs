@@ -151,11 +151,13 @@ public class sc_minimap : MonoBehaviour
         }
         else
         {
-            // Without a target, the marker stays at the fixed world position _pos.
+            // Without a target, the marker stays at the fixed world position _pos and follows
+            // itself, so Update does not take it for a marker whose target is gone.
             marker.position = _pos;
+            marker.GetComponent<sc_minimap_object>().target = marker;
         }
         minimap_objects.Add(marker);
-        return false;
+        return true;
     }
 
     public virtual void DeleteMinimapObject(Transform _object, Transform _minimap_object)

@@ -58,6 +58,7 @@ public class sc_Desapire : MonoBehaviour
 						// position.
 						temp_lantern.RemoveAt(i);
 						destroyTime.RemoveAt(i);
+						i--;
 					}
 				}
 			}

@@ -20,7 +20,7 @@ public class sc_fire : MonoBehaviour
 			// destroyable parent object.
 			if(transform.root.GetComponent(typeof(sc_man)))
 			{
-				((sc_man)root.GetComponent(typeof(sc_man))).enemy = transform.root;
+				((sc_man)transform.root.GetComponent(typeof(sc_man))).enemy = root;
 				((sc_man)transform.root.GetComponent(typeof(sc_man))).Damage(10, 0, Vector3.zero, Vector3.zero, root);
 			}
 			else if(transform.root.GetComponent(typeof(sc_vehicle)))

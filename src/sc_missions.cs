@@ -266,8 +266,8 @@ public class sc_missions : MonoBehaviour
 		
 		ActivateMissions();
 
-		// MissionEnd runs after ActivateMissions, so the mission number it reports is already the
-		// advanced one on success.
+		// MissionEnd runs after ActivateMissions, so on success it reports the number before the
+		// advance.
 		if(!_skip && !_restart)
 		MissionEnd(_index);
 		
@@ -323,7 +323,7 @@ public class sc_missions : MonoBehaviour
 		complete = _index;
 		misend_timer = 0;
 		mission_end = true;
-		game_sc.gameObject.SendMessage("MissionCompleteEvent", "Mission "+mission_num);
+		game_sc.gameObject.SendMessage("MissionCompleteEvent", "Mission "+(_index ? mission_num - 1 : mission_num));
 	}
 	
 	/// <summary>

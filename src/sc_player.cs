@@ -164,7 +164,7 @@ public class sc_player : MonoBehaviour
         // Slot 0 is always given first. Elsewhere index 0 is treated as bare hands (no ammo label,
         // melee fight, wider lock cone).
         this.weapon_script.WeaponGive(0, false, 0, 0);
-        for (int i = 0; i < ((Array)this.weapon).Length; i++)
+        for (int i = 0; i < ((System.Array)this.weapon).Length; i++)
         {
             if (PlayerPrefs.GetInt("weapon_" + this.weapon[i]) != 0) 
             {
@@ -193,10 +193,9 @@ public class sc_player : MonoBehaviour
     {
         // buyHeal does one of two things. Outside a corrupt-cop zone it refills health when not
         // full. Inside one it clears the wanted level and makes every man targeting the player
-        // forget him. Either way CostZone is charged.
-        if (this.input_man_sc.buyHeal == true) 
+        // forget him. Either way CostZone is charged, and only when money covers it.
+        if (this.input_man_sc.buyHeal == true && this.money >= this.CostZone) 
         {
-            // There is no money check, so a purchase can push money below zero.
             if (this.man_script.health < this.man_script.max_health && this.CorruptCop == false) 
             {
                 this.man_script.health = this.man_script.max_health;
@@ -1415,7 +1414,7 @@ public class sc_player : MonoBehaviour
             this.camera_int = _num;
         }
     
-        if (this.camera_int > ((Array)script_vehicle.camera_type).Length - 1) 
+        if (this.camera_int > ((System.Array)script_vehicle.camera_type).Length - 1) 
         {
             this.camera_int = 0;
         }
@@ -1599,7 +1598,7 @@ public class sc_player : MonoBehaviour
     /// </summary>
     public virtual void AllGoOutVehicle(sc_vehicle _vehicle_sc)
     {
-        for (int i = 0; i < ((Array)_vehicle_sc.place).Length; i++) 
+        for (int i = 0; i < ((System.Array)_vehicle_sc.place).Length; i++) 
         {
             if (_vehicle_sc.place[i].man != null) 
             {

@@ -122,6 +122,10 @@ public class WorldTests : GameTest
         s.game_sc.CreateMinimapObject(0, far, far.position);
         s.game_sc.DeleteAllMinimapObject();
         Assert.Empty(s.minimap.minimap_objects);
+        s.game_sc.CreateMinimapObject(0, null, new Vector3(0, 0, 500));
+        Run(0.1f);
+        Assert.True(s.minimap.minimap_objects[0]);
+        Assert.Equal(new Vector3(0, 0, 500), s.minimap.minimap_objects[0].position);
     }
 
     sc_missions Missions(int saved)
@@ -269,21 +273,23 @@ public class WorldTests : GameTest
         Run(4.5f);
         Assert.Equal(950, victim.health);
         Assert.Same(arsonist.transform, victim.enemy);
-        Assert.Same(victim.transform, arsonist.enemy);
+        Assert.Null(arsonist.enemy);
         Run(1f);
         Assert.False(fire);
     }
 
     [Fact]
-    public void FireBurnsVehiclesAndBreakables()
+    public void FireBurnsVehiclesAndBreakablesAndMenWithNoSource()
     {
         sc_vehicle car = Scene.Car("Car", Vector3.zero);
         Scene.Add<sc_fire>("Fire", car.transform);
+        sc_man man = Scene.Man("Man", new Vector3(5, 0, 0));
+        Scene.Add<sc_fire>("Fire", man.transform);
         var crate = Scene.Add<sc_object_death>("Crate");
         crate.health = 15;
         Scene.Add<sc_fire>("Fire", crate.transform);
         Run(0.1f);
-        Assert.Equal((900, 5f), (car.health, crate.health));
+        Assert.Equal((900, 5f, 990), (car.health, crate.health, man.health));
         Run(1f);
         Assert.False(crate);
     }
