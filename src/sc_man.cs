@@ -115,8 +115,8 @@ public class sc_man : MonoBehaviour
 		doing = "fall";
 	}
 	/// <summary>
-	/// A melee blow toward _angle, over after 0.5 s: the nearest living character within 2 units in
-	/// front is hit.
+	/// A melee blow toward _angle, over after 0.5 s: the first living character in the game's list
+	/// that stands within 2 units in front is hit.
 	/// </summary>
 	public virtual void Fight(int _kind, float _angle)
 	{
