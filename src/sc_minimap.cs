@@ -1,33 +1,6 @@
 using System;
 using UnityEngine;
 
-[Serializable]
-public class sc_info : MonoBehaviour
-{
-    public Transform[] man_ob;
-    public Transform[] car_ob;
-    public Transform[] boat_ob;
-    public Transform[] car_shop;
-    public ClassMan[] man;
-    public ClassVehicleDoor[] vehicle_door;
-
-    public sc_info()
-    {
-    }
-
-    public virtual void Start()
-    {
-    }
-}
-
-[Serializable]
-public class sc_menu : MonoBehaviour
-{
-    public sc_menu()
-    {
-    }
-}
-
 /// <summary>
 /// Minimap rig that follows the main camera and draws edge arrows toward markers that are far away.
 /// </summary>
