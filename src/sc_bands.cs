@@ -58,7 +58,7 @@ public class sc_bands : UnityEngine.MonoBehaviour
         {
             if (!gui.gameObject.active) gui.gameObject.SetActive(true);
             lab_info.text = text[script_input.language_num].language[0];
-            lab_price.text = Boo.Lang.Runtime.RuntimeServices.op_Addition(price, " $");
+            lab_price.text = price + " $";
 
             // A purchase needs enough money and fewer than five band members, so a sixth recruit
             // is refused even when the player can pay.

@@ -1,8 +1,6 @@
 using UnityEngine;
-using UnityScript.Lang;
 using System;
 using System.Collections.Generic;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class sc_player : MonoBehaviour
@@ -1137,7 +1135,7 @@ public class sc_player : MonoBehaviour
                             // Driving input is applied only with the engine running and the player
                             // in the driver seat place[place_drive]. Passengers only get the exit,
                             // engine and other key actions.
-                            if (vehicle_sc.engine_work == true && RuntimeServices.EqualityOperator(this.man_script.vehicle_place, vehicle_sc.place[vehicle_sc.place_drive])) 
+                            if (vehicle_sc.engine_work == true && this.man_script.vehicle_place == vehicle_sc.place[vehicle_sc.place_drive]) 
                             {
                                 vehicle_sc.throttle = Input.GetAxis("Vertical");
                                 vehicle_sc.steer = Input.GetAxis("Horizontal");
@@ -1192,7 +1190,7 @@ public class sc_player : MonoBehaviour
     
                             }
     
-                            if (vehicle_sc.engine_work == true && RuntimeServices.EqualityOperator(this.man_script.vehicle_place, vehicle_sc.place[vehicle_sc.place_drive])) 
+                            if (vehicle_sc.engine_work == true && this.man_script.vehicle_place == vehicle_sc.place[vehicle_sc.place_drive]) 
                             {
                                 if (((Component)this.input_man_sc.man_control).gameObject.active) 
                                 {
