@@ -113,17 +113,17 @@ public class sc_player : MonoBehaviour
         // exists.
         this.money = PlayerPrefs.GetInt("money2");
         this.mobile_input = GameObject.Find("MobileInput").transform;
-        this.input_man_sc = (InputManager)((UnityEngine.GameObject)this.mobile_input.gameObject).GetComponent(typeof(InputManager));
-        this.script_weapinfo = (sc_weapon_info)((Component)this).GetComponent(typeof(sc_weapon_info));
-        this.game_sc = (sc_game)((Component)this).GetComponent(typeof(sc_game));
-        this.man_script = (sc_man)((Component)this.player).GetComponent(typeof(sc_man));
-        this.weapon_script = (sc_weapon)((Component)this.player).GetComponent(typeof(sc_weapon));
+        this.input_man_sc = this.mobile_input.gameObject.GetComponent<InputManager>();
+        this.script_weapinfo = this.GetComponent<sc_weapon_info>();
+        this.game_sc = this.GetComponent<sc_game>();
+        this.man_script = this.player.GetComponent<sc_man>();
+        this.weapon_script = this.player.GetComponent<sc_weapon>();
         this._camera = GameObject.Find("Camera").transform;
         this.camera_children = this._camera.FindChild("camera_child");
         this.camera_transform = this.camera_children.FindChild("Main Camera");
-        this.script_cam = (sc_camera)((Component)this._camera).GetComponent(typeof(sc_camera));
-        this.animator = (Animator)((Component)this.player).GetComponent(typeof(Animator));
-        ((sc_man)((Component)this.player).GetComponent(typeof(sc_man))).player = true;
+        this.script_cam = this._camera.GetComponent<sc_camera>();
+        this.animator = this.player.GetComponent<Animator>();
+        this.player.GetComponent<sc_man>().player = true;
         this.script_cam.target = this.player;
         // LateStart is delayed so that the other components' Start has run before the loadout is
         // rebuilt.
@@ -150,7 +150,7 @@ public class sc_player : MonoBehaviour
         this.Invoke("Aim", 5f);
         // A null call only builds the band display, which is empty at first, so the inventory
         // starts hidden.
-        this.AddBand((Transform)null, true);
+        this.AddBand(null, true);
     }
     
     /// <summary>
@@ -162,7 +162,7 @@ public class sc_player : MonoBehaviour
         // Slot 0 is always given first. Elsewhere index 0 is treated as bare hands (no ammo label,
         // melee fight, wider lock cone).
         this.weapon_script.WeaponGive(0, false, 0, 0);
-        for (int i = 0; i < ((System.Array)this.weapon).Length; i++)
+        for (int i = 0; i < this.weapon.Length; i++)
         {
             if (PlayerPrefs.GetInt("weapon_" + this.weapon[i]) != 0) 
             {
@@ -209,9 +209,9 @@ public class sc_player : MonoBehaviour
                     // targets keep them.
                     for (int i = 0; i < this.game_sc.man.Count; i++)
                     {
-                        if (((sc_man)((Component)this.game_sc.man[i]).GetComponent(typeof(sc_man))).enemy == this.player) 
+                        if (this.game_sc.man[i].GetComponent<sc_man>().enemy == this.player) 
                         {
-                            ((sc_man)((Component)this.game_sc.man[i]).GetComponent(typeof(sc_man))).enemy = null;
+                            this.game_sc.man[i].GetComponent<sc_man>().enemy = null;
                         }
             
                     }
@@ -244,7 +244,7 @@ public class sc_player : MonoBehaviour
                 }
                 else
                 {
-                    ((Behaviour)this.black_patch).enabled = false;
+                    this.black_patch.enabled = false;
                     this.level_started = true;
                 }
     
@@ -272,24 +272,24 @@ public class sc_player : MonoBehaviour
             this.label_armor.text = (this.man_script.armor / (this.man_script.max_armor / 100)).ToString();
         }
     
-        if (this.man_script.armor > 0 && !((Behaviour)this.label_armor).enabled) 
+        if (this.man_script.armor > 0 && !this.label_armor.enabled) 
         {
-            ((Behaviour)this.label_armor).enabled = true;
+            this.label_armor.enabled = true;
         }
     
-        if (this.man_script.armor <= 0 && ((Behaviour)this.label_armor).enabled) 
+        if (this.man_script.armor <= 0 && this.label_armor.enabled) 
         {
-            ((Behaviour)this.label_armor).enabled = false;
+            this.label_armor.enabled = false;
         }
     
-        if (this.man_script.health > 0 && !((Behaviour)this.label_health).enabled) 
+        if (this.man_script.health > 0 && !this.label_health.enabled) 
         {
-            ((Behaviour)this.label_health).enabled = true;
+            this.label_health.enabled = true;
         }
     
-        if (this.man_script.health <= 0 && ((Behaviour)this.label_health).enabled) 
+        if (this.man_script.health <= 0 && this.label_health.enabled) 
         {
-            ((Behaviour)this.label_health).enabled = false;
+            this.label_health.enabled = false;
         }
     
         // The crosshair label is shown on foot when the weapon has no scope texture (cross 0) or
@@ -297,17 +297,17 @@ public class sc_player : MonoBehaviour
         // instead.
         if (this.man_script.doing != "sit_vehicle" && this.weapon_script.weapon.Count > 0 && (this.weapon_script.weapon[this.weapon_script.weapon_index].cross == 0 || (this.mobile == false && Input.GetKey(KeyCode.Mouse1) == false) || (this.mobile == true && this.aim == false))) 
         {
-            if (!((Behaviour)this.label_cross).enabled) 
+            if (!this.label_cross.enabled) 
             {
-                ((Behaviour)this.label_cross).enabled = true;
+                this.label_cross.enabled = true;
             }
     
         }
         else
         {
-            if (((Behaviour)this.label_cross).enabled) 
+            if (this.label_cross.enabled) 
             {
-                ((Behaviour)this.label_cross).enabled = false;
+                this.label_cross.enabled = false;
             }
     
         }
@@ -329,9 +329,9 @@ public class sc_player : MonoBehaviour
     
         if (this.man_script.danger == true) 
         {
-            if (!((Behaviour)this.label_stars).enabled) 
+            if (!this.label_stars.enabled) 
             {
-                ((Behaviour)this.label_stars).enabled = true;
+                this.label_stars.enabled = true;
             }
     
             // Every 100 wanted points adds one star index. For example, a score of 250 gives
@@ -341,9 +341,9 @@ public class sc_player : MonoBehaviour
         }
         else
         {
-            if (((Behaviour)this.label_stars).enabled) 
+            if (this.label_stars.enabled) 
             {
-                ((Behaviour)this.label_stars).enabled = false;
+                this.label_stars.enabled = false;
             }
     
         }
@@ -366,7 +366,7 @@ public class sc_player : MonoBehaviour
         Vector2 car_input;
         Vector3 vehicle_position;
         Vector3 vehicle_angles;
-        if (((Behaviour)this.man_script).enabled && this.man_script.death == false) 
+        if (this.man_script.enabled && this.man_script.death == false) 
         {
             this.input_man_sc.money.text = this.money + " $";
             // add_money holds the latest change only. A new MoneyAdd overwrites it, and the popup
@@ -389,16 +389,16 @@ public class sc_player : MonoBehaviour
     
                 }
     
-                if (!((Behaviour)this.input_man_sc.money_add).enabled) 
+                if (!this.input_man_sc.money_add.enabled) 
                 {
-                    ((Behaviour)this.input_man_sc.money_add).enabled = true;
+                    this.input_man_sc.money_add.enabled = true;
                 }
     
                 if (this.add_money_timer > 3) 
                 {
                     this.add_money_timer = 0;
                     this.add_money = 0;
-                    ((Behaviour)this.input_man_sc.money_add).enabled = false;
+                    this.input_man_sc.money_add.enabled = false;
                 }
     
             }
@@ -412,22 +412,22 @@ public class sc_player : MonoBehaviour
             // result, folded into the -180 to 180 range, is kept in a public field for other
             // components to read. A zero velocity normalizes to zero, so LookRotation then gets a
             // zero vector.
-            this.temp_vel_angle = Quaternion.LookRotation(((Component)this.player).GetComponent<Rigidbody>().velocity.normalized).eulerAngles;
+            this.temp_vel_angle = Quaternion.LookRotation(this.player.GetComponent<Rigidbody>().velocity.normalized).eulerAngles;
             this.temp_tr_angle = Quaternion.LookRotation(this.player.TransformDirection(Vector3.forward)).eulerAngles;
             this.temp_diff_angle = Functions.AngleSingle180(this.temp_vel_angle.y - this.temp_tr_angle.y);
             if (this.man_script.doing != "sit_vehicle") 
             {
                 if (this.man_script.parachute != null) 
                 {
-                    if (this.man_script.doing == "fall" && !((Behaviour)this.but_parachute).enabled) 
+                    if (this.man_script.doing == "fall" && !this.but_parachute.enabled) 
                     {
-                        ((Behaviour)this.but_parachute).enabled = true;
+                        this.but_parachute.enabled = true;
                     }
                     else
                     {
-                        if (this.man_script.doing != "fall" && ((Behaviour)this.but_parachute).enabled) 
+                        if (this.man_script.doing != "fall" && this.but_parachute.enabled) 
                         {
-                            ((Behaviour)this.but_parachute).enabled = false;
+                            this.but_parachute.enabled = false;
                         }
     
                     }
@@ -435,7 +435,7 @@ public class sc_player : MonoBehaviour
                     if (this.but_parachute.IsDownPressed() == true) 
                     {
                         this.man_script.OpenParachute();
-                        ((Behaviour)this.but_parachute).enabled = false;
+                        this.but_parachute.enabled = false;
                     }
     
                 }
@@ -445,26 +445,26 @@ public class sc_player : MonoBehaviour
                 // units. Leaving the ray hides the price label and the shop button.
                 if (Physics.Raycast(Camera.main.transform.position, Camera.main.transform.TransformDirection(Vector3.forward), out look_hit, 6)) 
                 {
-                    if (((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))) != null) 
+                    if (look_hit.transform.GetComponent<sc_buy_object>() != null) 
                     {
-                        if (!((Component)this.input_man_sc.weapon_shop).gameObject.active) 
+                        if (!this.input_man_sc.weapon_shop.gameObject.active) 
                         {
-                            ((Component)this.input_man_sc.weapon_shop).gameObject.SetActive(true);
+                            this.input_man_sc.weapon_shop.gameObject.SetActive(true);
                         }
     
-                        if (!((Behaviour)this.label_price).enabled) 
+                        if (!this.label_price.enabled) 
                         {
-                            ((Behaviour)this.label_price).enabled = true;
+                            this.label_price.enabled = true;
                         }
     
-                        this.label_price.text = "(" + ((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object)))._name + ") " + ((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).price + " $";
+                        this.label_price.text = "(" + look_hit.transform.GetComponent<sc_buy_object>()._name + ") " + look_hit.transform.GetComponent<sc_buy_object>().price + " $";
                         // The purchase runs on the frame the key or the shop button reports a buy.
                         // money must cover the price before anything is given.
                         if (Input.GetKeyDown(KeyCode.B) || this.input_man_sc.weapon_buy == true) 
                         {
-                            if (this.money >= ((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).price) 
+                            if (this.money >= look_hit.transform.GetComponent<sc_buy_object>().price) 
                             {
-                                if (((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).armor == true) 
+                                if (look_hit.transform.GetComponent<sc_buy_object>().armor == true) 
                                 {
                                     // At 1000 armour or more, or when a parachute is already
                                     // owned, the whole Update returns early. No money is charged,
@@ -480,7 +480,7 @@ public class sc_player : MonoBehaviour
     
                                 }
     
-                                if (((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).health == true) 
+                                if (look_hit.transform.GetComponent<sc_buy_object>().health == true) 
                                 {
                                     this.man_script.AddHP(1000);
                                 }
@@ -488,7 +488,7 @@ public class sc_player : MonoBehaviour
                                 // Parachute items take the parachute branch. Every other item,
                                 // including armour and health items, also falls into the weapon
                                 // branch and receives weapon num.
-                                if (((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).parachute == true) 
+                                if (look_hit.transform.GetComponent<sc_buy_object>().parachute == true) 
                                 {
                                     if (this.man_script.parachute != null) 
                                     {
@@ -502,26 +502,26 @@ public class sc_player : MonoBehaviour
                                 }
                                 else
                                 {
-                                    this.weapon_script.WeaponGive(((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).num, false, 0, 0);
+                                    this.weapon_script.WeaponGive(look_hit.transform.GetComponent<sc_buy_object>().num, false, 0, 0);
                                     // A price of 0 marks a one-off pickup, so the object is
                                     // removed from the world once taken.
-                                    if (((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).price == 0) 
+                                    if (look_hit.transform.GetComponent<sc_buy_object>().price == 0) 
                                     {
-                                        Destroy(((Component)look_hit.transform).gameObject);
+                                        Destroy(look_hit.transform.gameObject);
                                     }
     
                                     // GetWeapon returns slot 0 when num is not found. The clip
                                     // count saved below would then come from the melee slot.
-                                    weapon_slot = this.GetWeapon(((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).num);
+                                    weapon_slot = this.GetWeapon(look_hit.transform.GetComponent<sc_buy_object>().num);
                                     // The key "weapon_" + num holds the clip count. LateStart
                                     // reads the same key and treats any non-zero value as owned,
                                     // so a weapon saved with 0 clips is not restored.
-                                    PlayerPrefs.SetInt("weapon_" + ((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).num, this.weapon_script.weapon[weapon_slot].clips);
-                                    Debug.Log("saved weapon " + ((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).num) ;
+                                    PlayerPrefs.SetInt("weapon_" + look_hit.transform.GetComponent<sc_buy_object>().num, this.weapon_script.weapon[weapon_slot].clips);
+                                    Debug.Log("saved weapon " + look_hit.transform.GetComponent<sc_buy_object>().num) ;
                                     this.weapon_script.WeaponSelect(weapon_slot);
                                 }
     
-                                this.MoneyAdd(-((sc_buy_object)((Component)look_hit.transform).GetComponent(typeof(sc_buy_object))).price);
+                                this.MoneyAdd(-look_hit.transform.GetComponent<sc_buy_object>().price);
                             }
     
                         }
@@ -529,14 +529,14 @@ public class sc_player : MonoBehaviour
                     }
                     else
                     {
-                        if (((Behaviour)this.label_price).enabled) 
+                        if (this.label_price.enabled) 
                         {
-                            ((Behaviour)this.label_price).enabled = false;
+                            this.label_price.enabled = false;
                         }
     
-                        if (((Component)this.input_man_sc.weapon_shop).gameObject.active) 
+                        if (this.input_man_sc.weapon_shop.gameObject.active) 
                         {
-                            ((Component)this.input_man_sc.weapon_shop).gameObject.SetActive(false);
+                            this.input_man_sc.weapon_shop.gameObject.SetActive(false);
                         }
     
                     }
@@ -544,14 +544,14 @@ public class sc_player : MonoBehaviour
                 }
                 else
                 {
-                    if (((Behaviour)this.label_price).enabled) 
+                    if (this.label_price.enabled) 
                     {
-                        ((Behaviour)this.label_price).enabled = false;
+                        this.label_price.enabled = false;
                     }
     
-                    if (((Component)this.input_man_sc.weapon_shop).gameObject.active) 
+                    if (this.input_man_sc.weapon_shop.gameObject.active) 
                     {
-                        ((Component)this.input_man_sc.weapon_shop).gameObject.SetActive(false);
+                        this.input_man_sc.weapon_shop.gameObject.SetActive(false);
                     }
     
                 }
@@ -650,7 +650,7 @@ public class sc_player : MonoBehaviour
                             this.fire = true;
                             // A melee swing picks a random attack 1 to 3, because the integer
                             // Random.Range excludes the upper bound 4.
-                            this.man_script.Fight(UnityEngine.Random.Range((int)1, (int)4), this._camera.eulerAngles.y);
+                            this.man_script.Fight(UnityEngine.Random.Range(1, 4), this._camera.eulerAngles.y);
                         }
     
                     }
@@ -823,22 +823,22 @@ public class sc_player : MonoBehaviour
                 }
                 else
                 {
-                    if (!((Component)this.input_man_sc.man_control).gameObject.active) 
+                    if (!this.input_man_sc.man_control.gameObject.active) 
                     {
-                        ((Component)this.input_man_sc.man_control).gameObject.SetActive(true);
+                        this.input_man_sc.man_control.gameObject.SetActive(true);
                     }
     
-                    if (((Component)this.input_man_sc.car_control).gameObject.active) 
+                    if (this.input_man_sc.car_control.gameObject.active) 
                     {
-                        ((Component)this.input_man_sc.car_control).gameObject.SetActive(false);
-                        ((Component)this.input_man_sc.backCameraButton).gameObject.SetActive(false);
-                        ((Component)this.input_man_sc.backCameraButton2).gameObject.SetActive(false);
+                        this.input_man_sc.car_control.gameObject.SetActive(false);
+                        this.input_man_sc.backCameraButton.gameObject.SetActive(false);
+                        this.input_man_sc.backCameraButton2.gameObject.SetActive(false);
                     }
     
                     if (this.weapon_script.weapon_index != 0) 
                     {
-                        ((Component)this.label_cross).gameObject.SetActive(true);
-                        ((Component)this.but_aim).gameObject.SetActive(true);
+                        this.label_cross.gameObject.SetActive(true);
+                        this.but_aim.gameObject.SetActive(true);
                         if (this.script_cam.index != 1 && this.script_cam.index != 2) 
                         {
                             this.script_cam.NextCamera(true, 1);
@@ -895,12 +895,12 @@ public class sc_player : MonoBehaviour
                     }
                     else
                     {
-                        ((Component)this.label_cross).gameObject.SetActive(false);
-                        ((Component)this.but_aim).gameObject.SetActive(false);
+                        this.label_cross.gameObject.SetActive(false);
+                        this.but_aim.gameObject.SetActive(false);
                         this.script_cam.NextCamera(true, 0);
                         if (this.input_man_sc.fire_down == true) 
                         {
-                            this.man_script.Fight(UnityEngine.Random.Range((int)1, (int)4), this._camera.eulerAngles.y);
+                            this.man_script.Fight(UnityEngine.Random.Range(1, 4), this._camera.eulerAngles.y);
                         }
     
                     }
@@ -984,7 +984,7 @@ public class sc_player : MonoBehaviour
                 // catch-up speed depends on the frame rate.
                 if (this.enemy != null && this.fire == true) 
                 {
-                    look_children = Quaternion.LookRotation(((sc_man)((Component)this.enemy).GetComponent(typeof(sc_man))).bip_target.position - this.camera_children.position);
+                    look_children = Quaternion.LookRotation(this.enemy.GetComponent<sc_man>().bip_target.position - this.camera_children.position);
                     // The same cone limits as in Aim: 5 degrees for guns and 30 for melee. The
                     // lock drops once the view drifts past them or the target dies.
                     max_angle = 5;
@@ -1005,7 +1005,7 @@ public class sc_player : MonoBehaviour
                     angle_diff = Functions.Angle180Abs(look_children.eulerAngles - this.camera_children.eulerAngles);
                     // Dropping the lock here, and not only in Aim, stops the camera from being
                     // pulled toward a target that has left the cone between Aim ticks.
-                    if (angle_diff.x > max_angle || angle_diff.y > max_angle || ((sc_man)((Component)this.enemy).GetComponent(typeof(sc_man))).health <= 0) 
+                    if (angle_diff.x > max_angle || angle_diff.y > max_angle || this.enemy.GetComponent<sc_man>().health <= 0) 
                     {
                         this.enemy = null;
                     }
@@ -1017,7 +1017,7 @@ public class sc_player : MonoBehaviour
             {
                 if (this.man_script.doing == "sit_vehicle" && this.man_script.vehicle != null) 
                 {
-                    vehicle_sc = (sc_vehicle)((Component)this.man_script.vehicle).GetComponent(typeof(sc_vehicle));
+                    vehicle_sc = this.man_script.vehicle.GetComponent<sc_vehicle>();
                     if (vehicle_sc != null) 
                     {
                         if (this.mobile == false) 
@@ -1026,21 +1026,21 @@ public class sc_player : MonoBehaviour
                             {
                                 if (Input.GetKeyDown(KeyCode.LeftShift) == true) 
                                 {
-                                    this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                    this.carPlayer = this.man_script.vehicle.gameObject;
                                     this.carPlayer.SendMessage("SpreadShiftBool");
                                 }
                                 else
                                 {
                                     if (Input.GetKeyUp(KeyCode.LeftShift) == true) 
                                     {
-                                        this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                        this.carPlayer = this.man_script.vehicle.gameObject;
                                         this.carPlayer.SendMessage("SpreadShiftBool");
                                     }
                                     else
                                     {
                                         if (Input.GetKeyUp(KeyCode.V))
                                         {
-                                            this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                            this.carPlayer = this.man_script.vehicle.gameObject;
                                             this.carPlayer.SendMessage("SpreadVBool");
                                         }
 
@@ -1053,21 +1053,21 @@ public class sc_player : MonoBehaviour
                             {
                                 if (Input.GetKeyDown(KeyCode.LeftShift)) 
                                 {
-                                    this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                    this.carPlayer = this.man_script.vehicle.gameObject;
                                     this.carPlayer.SendMessage("SpreadShiftBool");
                                 }
                                 else
                                 {
                                     if (Input.GetKeyUp(KeyCode.LeftShift)) 
                                     {
-                                        this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                        this.carPlayer = this.man_script.vehicle.gameObject;
                                         this.carPlayer.SendMessage("SpreadShiftBool");
                                     }
                                     else
                                     {
                                         if (Input.GetKeyUp(KeyCode.V)) 
                                         {
-                                            this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                            this.carPlayer = this.man_script.vehicle.gameObject;
                                             this.carPlayer.SendMessage("SpreadVBool");
                                         }
 
@@ -1114,15 +1114,15 @@ public class sc_player : MonoBehaviour
     
                             // H toggles the siren object. The else-if keeps one key press from
                             // switching it on and then straight back off.
-                            if (Input.GetKeyUp(KeyCode.H) && vehicle_sc.sirena != null && !((Component)vehicle_sc.sirena).gameObject.active) 
+                            if (Input.GetKeyUp(KeyCode.H) && vehicle_sc.sirena != null && !vehicle_sc.sirena.gameObject.active) 
                             {
-                                ((Component)vehicle_sc.sirena).gameObject.SetActive(true);
+                                vehicle_sc.sirena.gameObject.SetActive(true);
                             }
                             else
                             {
-                                if (Input.GetKeyUp(KeyCode.H) && vehicle_sc.sirena != null && ((Component)vehicle_sc.sirena).gameObject.active) 
+                                if (Input.GetKeyUp(KeyCode.H) && vehicle_sc.sirena != null && vehicle_sc.sirena.gameObject.active) 
                                 {
-                                    ((Component)vehicle_sc.sirena).gameObject.SetActive(false);
+                                    vehicle_sc.sirena.gameObject.SetActive(false);
                                 }
     
                             }
@@ -1141,7 +1141,7 @@ public class sc_player : MonoBehaviour
                                 vehicle_sc.steer = Input.GetAxis("Horizontal");
                                 // rotate carries the camera yaw and pitch to the vehicle.
                                 vehicle_sc.rotate.y = this._camera.eulerAngles.y;
-                                vehicle_sc.rotate.x = ((sc_camera)((Component)this._camera).GetComponent(typeof(sc_camera))).camera_children.eulerAngles.x;
+                                vehicle_sc.rotate.x = this._camera.GetComponent<sc_camera>().camera_children.eulerAngles.x;
                                 vehicle_sc.rotate.y = this._camera.eulerAngles.y;
                                 if (Input.GetKey(KeyCode.Space)) 
                                 {
@@ -1157,14 +1157,14 @@ public class sc_player : MonoBehaviour
                             {
                                 if (this.input_man_sc.backCameraButton.IsDownPressed()) 
                                 {
-                                    this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                    this.carPlayer = this.man_script.vehicle.gameObject;
                                     this.carPlayer.SendMessage("SpreadVBool");
                                 }
                                 else
                                 {
                                     if (this.input_man_sc.backCameraButton2.IsDownPressed()) 
                                     {
-                                        this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                        this.carPlayer = this.man_script.vehicle.gameObject;
                                         this.carPlayer.SendMessage("SpreadShiftBool");
                                     }
     
@@ -1175,14 +1175,14 @@ public class sc_player : MonoBehaviour
                             {
                                 if (this.input_man_sc.backCameraButton.IsDownPressed()) 
                                 {
-                                    this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                    this.carPlayer = this.man_script.vehicle.gameObject;
                                     this.carPlayer.SendMessage("SpreadVBool");
                                 }
                                 else
                                 {
                                     if (this.input_man_sc.backCameraButton2.IsDownPressed()) 
                                     {
-                                        this.carPlayer = ((Component)this.man_script.vehicle).gameObject;
+                                        this.carPlayer = this.man_script.vehicle.gameObject;
                                         this.carPlayer.SendMessage("SpreadShiftBool");
                                     }
     
@@ -1192,9 +1192,9 @@ public class sc_player : MonoBehaviour
     
                             if (vehicle_sc.engine_work == true && this.man_script.vehicle_place == vehicle_sc.place[vehicle_sc.place_drive]) 
                             {
-                                if (((Component)this.input_man_sc.man_control).gameObject.active) 
+                                if (this.input_man_sc.man_control.gameObject.active) 
                                 {
-                                    ((Component)this.input_man_sc.man_control).gameObject.SetActive(false);
+                                    this.input_man_sc.man_control.gameObject.SetActive(false);
                                 }
     
                                 car_input = default(Vector2);
@@ -1288,10 +1288,10 @@ public class sc_player : MonoBehaviour
                 {
                     // Assumes inv_band.price already has an entry per member. AddBand rebuilds it
                     // whenever band changes, which keeps the counts equal.
-                    this.inv_band.price[i] = ((sc_man)((Component)this.band[i]).GetComponent(typeof(sc_man))).health_100 + "%";
-                    if (((sc_man)((Component)this.band[i]).GetComponent(typeof(sc_man))).death == true) 
+                    this.inv_band.price[i] = this.band[i].GetComponent<sc_man>().health_100 + "%";
+                    if (this.band[i].GetComponent<sc_man>().death == true) 
                     {
-                        this.AddBand((Transform)this.band[i], false);
+                        this.AddBand(this.band[i], false);
                     }
     
                 }
@@ -1315,7 +1315,7 @@ public class sc_player : MonoBehaviour
     
     public virtual void TempTargetNull()
     {
-        ((UnityEngine.GameObject)this.boatNode.gameObject).SetActive(false);
+        this.boatNode.gameObject.SetActive(false);
     }
     
     /// <summary>
@@ -1405,14 +1405,14 @@ public class sc_player : MonoBehaviour
     /// </summary>
     public virtual void NextCameraVehicle(int _num, bool _get_camera)
     {
-        sc_vehicle script_vehicle = (sc_vehicle)((Component)this.man_script.vehicle).GetComponent(typeof(sc_vehicle));
+        sc_vehicle script_vehicle = this.man_script.vehicle.GetComponent<sc_vehicle>();
         this.camera_int++;
         if (_get_camera == true) 
         {
             this.camera_int = _num;
         }
     
-        if (this.camera_int > ((System.Array)script_vehicle.camera_type).Length - 1) 
+        if (this.camera_int > script_vehicle.camera_type.Length - 1) 
         {
             this.camera_int = 0;
         }
@@ -1423,9 +1423,9 @@ public class sc_player : MonoBehaviour
         // camera falls back to following the player.
         if (_target != null) 
         {
-            if (!((Component)_target).gameObject.active) 
+            if (!_target.gameObject.active) 
             {
-                ((Component)_target).gameObject.SetActive(true);
+                _target.gameObject.SetActive(true);
             }
     
             this.script_cam.target = _target;
@@ -1493,11 +1493,11 @@ public class sc_player : MonoBehaviour
     
             if (this.enemy != null && this.fire == true) 
             {
-                sc_man man_enemy = (sc_man)((Component)this.enemy).GetComponent(typeof(sc_man));
+                sc_man man_enemy = this.enemy.GetComponent<sc_man>();
                 // The bar sits 2.2 units above the enemy root. WorldToScreenPoint puts y at the
                 // bottom of the screen, so it is flipped for GUI coordinates.
                 Vector3 _target = Camera.main.WorldToScreenPoint(this.enemy.position + new Vector3(0, 2.2f, 0));
-                Vector3 pos = ((Component)Camera.main).transform.InverseTransformPoint(this.enemy.position + new Vector3(0, 2.2f, 0));
+                Vector3 pos = Camera.main.transform.InverseTransformPoint(this.enemy.position + new Vector3(0, 2.2f, 0));
                 // The bar width scales with the screen size. For example, 1920 + 1080 = 3000 / 30
                 // gives 100 pixels, and the height is a fifth of that.
                 float _healthbar = (Screen.width + Screen.height) / 30;
@@ -1596,17 +1596,17 @@ public class sc_player : MonoBehaviour
     /// </summary>
     public virtual void AllGoOutVehicle(sc_vehicle _vehicle_sc)
     {
-        for (int i = 0; i < ((System.Array)_vehicle_sc.place).Length; i++) 
+        for (int i = 0; i < _vehicle_sc.place.Length; i++) 
         {
             if (_vehicle_sc.place[i].man != null) 
             {
-                if (_vehicle_sc.place[i].man != ((Component)this).transform) 
+                if (_vehicle_sc.place[i].man != this.transform) 
                 {
-                    if (((sc_man)((Component)_vehicle_sc.place[i].man).GetComponent(typeof(sc_man))).health > 0) 
+                    if (_vehicle_sc.place[i].man.GetComponent<sc_man>().health > 0) 
                     {
-                        if (((sc_man)((Component)_vehicle_sc.place[i].man).GetComponent(typeof(sc_man))).player == false) 
+                        if (_vehicle_sc.place[i].man.GetComponent<sc_man>().player == false) 
                         {
-                            ((sc_man)((Component)_vehicle_sc.place[i].man).GetComponent(typeof(sc_man))).GoOutVehicle();
+                            _vehicle_sc.place[i].man.GetComponent<sc_man>().GoOutVehicle();
                         }
     
                     }
@@ -1625,8 +1625,8 @@ public class sc_player : MonoBehaviour
     /// </summary>
     public virtual void PlayerDeath()
     {
-        ((Behaviour)this.label_death).enabled = true;
-        ((Component)this.mobile_input).gameObject.SetActive(false);
+        this.label_death.enabled = true;
+        this.mobile_input.gameObject.SetActive(false);
         this.script_cam.rotation_speed = 10;
         this.script_cam.target = null;
         Time.timeScale = 0.3f;
@@ -1649,7 +1649,7 @@ public class sc_player : MonoBehaviour
         this.money += _money;
         this.add_money = _money;
         PlayerPrefs.SetInt("money2", this.money);
-        AudioSource.PlayClipAtPoint(this.game_sc.sound_effect[0], ((Component)this).transform.position, 1);
+        AudioSource.PlayClipAtPoint(this.game_sc.sound_effect[0], this.transform.position, 1);
     }
     
     /// <summary>
@@ -1707,7 +1707,7 @@ public class sc_player : MonoBehaviour
                 }
                 else
                 {
-                    ((sc_man)((Component)_band).GetComponent(typeof(sc_man))).dellete = true;
+                    _band.GetComponent<sc_man>().dellete = true;
                     this.band.Remove(_band);
                 }
     
@@ -1715,13 +1715,13 @@ public class sc_player : MonoBehaviour
     
             if (this.band.Count > 0) 
             {
-                ((Behaviour)this.inv_band).enabled = true;
+                this.inv_band.enabled = true;
                 this.inv_band.objects.Clear();
                 this.inv_band.price.Clear();
                 for (int i = 0; i < this.band.Count; i++) 
                 {
-                    this.inv_band.objects.Add(((sc_man)((Component)this.band[i]).GetComponent(typeof(sc_man))).image);
-                    this.inv_band.price.Add(((sc_man)((Component)this.band[i]).GetComponent(typeof(sc_man))).health_100 + "%");
+                    this.inv_band.objects.Add(this.band[i].GetComponent<sc_man>().image);
+                    this.inv_band.price.Add(this.band[i].GetComponent<sc_man>().health_100 + "%");
                 }
     
                 // The inventory width in slots equals the member count.
@@ -1729,7 +1729,7 @@ public class sc_player : MonoBehaviour
             }
             else
             {
-                ((Behaviour)this.inv_band).enabled = false;
+                this.inv_band.enabled = false;
             }
     
         }    
@@ -1774,7 +1774,7 @@ public class sc_player : MonoBehaviour
             if (temp_enemy != this.player) 
             {
                 // Dead men are skipped so the lock never lands on a corpse.
-                if (((sc_man)((Component)temp_enemy).GetComponent(typeof(sc_man))).health > 0) 
+                if (temp_enemy.GetComponent<sc_man>().health > 0) 
                 {
                     // Aims 1.5 units above the man's root, roughly chest height, rather than at
                     // his feet.
