@@ -23,7 +23,7 @@ public class sc_Desapire : MonoBehaviour
 	}
 	public void OnCollisionEnter(Collision collision)
 	{
-		string tag = collision.gameObject.tag.ToString();
+		string tag = collision.gameObject.tag;
 		if(tag =="Lantern")
 		{
 			List<Transform> list = game_sc.lanternsList;

@@ -30,8 +30,7 @@ public class sc_bands : UnityEngine.MonoBehaviour
             // Spins at 50 degrees per second, about 0.83 degrees per frame at 60 fps.
             float angle = rotate_object.eulerAngles.y + (50 * UnityEngine.Time.deltaTime);
             UnityEngine.Vector3 angles = rotate_object.eulerAngles;
-            float newY = angle;
-            angles.y = newY;
+            angles.y = angle;
             rotate_object.eulerAngles = angles;
         }
 
@@ -54,7 +53,7 @@ public class sc_bands : UnityEngine.MonoBehaviour
     {
         // Only the player on foot opens the shop; this runs on every physics step while inside the
         // trigger.
-        if (_collision && ((sc_man)_collision.GetComponent(typeof(sc_man))) && ((sc_man)_collision.GetComponent(typeof(sc_man))).player && ((sc_man)_collision.GetComponent(typeof(sc_man))).doing != "sit_vehicle")
+        if (_collision && _collision.GetComponent<sc_man>() && _collision.GetComponent<sc_man>().player && _collision.GetComponent<sc_man>().doing != "sit_vehicle")
         {
             if (!gui.gameObject.active) gui.gameObject.SetActive(true);
             lab_info.text = text[script_input.language_num].language[0];
@@ -66,15 +65,15 @@ public class sc_bands : UnityEngine.MonoBehaviour
             {
                 lab_help.enabled = true;
                 lab_help.text = text[script_input.language_num].language[1];
-                player_sc.MoneyAdd((0 - price));
+                player_sc.MoneyAdd(-price);
                 help = true;
                 // The integer Random.Range excludes its maximum, so any prefab in mans can be
                 // picked; mans must not be empty.
                 UnityEngine.Transform _new = (UnityEngine.Transform)UnityEngine.Object.Instantiate(mans[UnityEngine.Random.Range(0, mans.Length)], spawn_point.position, spawn_point.rotation);
                 script_game.CreateMinimapObject(9, _new, _new.position);
-                ((sc_band)_new.GetComponent(typeof(sc_band))).boss = player_sc.player;
-                ((sc_man)_new.GetComponent(typeof(sc_man))).dellete = false;
-                (( sc_weapon )_new.GetComponent(typeof( sc_weapon )) ).Invoke("WeaponSelectInvoke", 0.5f);
+                _new.GetComponent<sc_band>().boss = player_sc.player;
+                _new.GetComponent<sc_man>().dellete = false;
+                _new.GetComponent<sc_weapon>().Invoke("WeaponSelectInvoke", 0.5f);
                 player_sc.AddBand(_new, true);
             }
         }
@@ -82,9 +81,9 @@ public class sc_bands : UnityEngine.MonoBehaviour
 
     public virtual void OnTriggerExit(UnityEngine.Collider _collision)
     {
-        if (_collision && ((sc_man)(_collision.GetComponent(typeof(sc_man))))
-             && (((sc_man)(_collision.GetComponent(typeof(sc_man))))).player
-             && !((((sc_man)(_collision.GetComponent(typeof(sc_man))))).doing == "sit_vehicle")
+        if (_collision && _collision.GetComponent<sc_man>()
+             && _collision.GetComponent<sc_man>().player
+             && _collision.GetComponent<sc_man>().doing != "sit_vehicle"
              && gui.gameObject.active) gui.gameObject.SetActive(false);
     }
 

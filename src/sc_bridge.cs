@@ -26,17 +26,15 @@ public class sc_bridge : MonoBehaviour
 		if (bridge.localPosition.y < 15)
 		{
 			// Moves 2 units per second, so a full 0 to 15 travel takes about 7.5 seconds.
-			float temp = bridge.localPosition.y + 2 * Time.deltaTime; 
 			Vector3 v = bridge.localPosition; 
-			v.y = temp; 
+			v.y += 2 * Time.deltaTime;
 			bridge.localPosition = v;
             if (!sound.isPlaying) sound.Play();
 		}
 		else if (bridge.localPosition.y > 15)
 		{
-			int temp = 15;
 			Vector3 v = bridge.localPosition;
-			v.y = temp;
+			v.y = 15;
 			bridge.localPosition = v;
 		}
 	}
@@ -44,17 +42,15 @@ public class sc_bridge : MonoBehaviour
 	{
 		if (bridge.localPosition.y > 0)
 		{
-			float temp = bridge.localPosition.y - 2 * Time.deltaTime;
 			Vector3 v = bridge.localPosition; 
-			v.y = temp; 
+			v.y -= 2 * Time.deltaTime;
 			bridge.localPosition = v;
             if (!sound.isPlaying) sound.Play();
 		}
 		else if (bridge.localPosition.y < 0)
 		{
-			int temp = 0;
 			Vector3 v = bridge.localPosition;
-			v.y = temp;
+			v.y = 0;
 			bridge.localPosition = v;
 		}
 	}

@@ -39,29 +39,28 @@ public class sc_teleport : MonoBehaviour
     /// </summary>
     public virtual void OnTriggerEnter(Collider _collision)
     {
-        if (!(_collision == null) && !((_collision.GetComponent(typeof(sc_man)) as sc_man) == null) &&
-            (_collision.GetComponent(typeof(sc_man)) as sc_man).player &&
-            !((_collision.GetComponent(typeof(sc_man)) as sc_man).doing == "sit_vehicle"))
+        if (_collision != null && _collision.GetComponent<sc_man>() != null &&
+            _collision.GetComponent<sc_man>().player &&
+            _collision.GetComponent<sc_man>().doing != "sit_vehicle")
         {
             // While processing, later entries cannot retarget the teleport already under way.
-            if (!(point == null) && !processing)
+            if (point != null && !processing)
             {
                 teleport_object = _collision.transform;
                 processing = true;
             }
 
-            if (!(object_activate == null)) object_activate.gameObject.SetActive(true);
+            if (object_activate != null) object_activate.gameObject.SetActive(true);
 
-            if (!(object_deactivate == null)) object_deactivate.gameObject.SetActive(false);
+            if (object_deactivate != null) object_deactivate.gameObject.SetActive(false);
         }
     }
 
     public virtual void Update()
     {
-        var checkValue = true;
         if (processing)
         {
-            if (second_part != checkValue)
+            if (!second_part)
             {
                 // A disabled overlay marks a new teleport, so alpha and timer restart from zero.
                 if (!black_patch.enabled)

@@ -7,7 +7,7 @@ public class sc_trigger : UnityEngine.MonoBehaviour
 
     public virtual void OnTriggerEnter(UnityEngine.Collider _collision)
     {
-        if (!(_collision == null))
+        if (_collision != null)
         {
             collision = _collision.transform;
         }
