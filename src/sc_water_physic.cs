@@ -23,22 +23,22 @@ public class sc_water_physic : MonoBehaviour
     void OnTriggerEnter(Collider _collision)
     {
 		collision_transform = _collision.transform;
-		Transform RigidBody = _collision.transform;
+		Transform body = _collision.transform;
 
 		if (_collision && !_collision.isTrigger)
 		{
 			// Find rigidbody
-			if (RigidBody.parent && !RigidBody.GetComponent<Rigidbody>())
+			if (body.parent && !body.GetComponent<Rigidbody>())
 			{
-				if (RigidBody.root.GetComponent<Rigidbody>())
+				if (body.root.GetComponent<Rigidbody>())
 				{
-					RigidBody = RigidBody.root;
+					body = body.root;
 				}
 				else
 				{
-					if (RigidBody.parent.GetComponent<Rigidbody>())
+					if (body.parent.GetComponent<Rigidbody>())
 					{
-						RigidBody = RigidBody.parent;
+						body = body.parent;
 					}
 				}
 			}
@@ -48,31 +48,24 @@ public class sc_water_physic : MonoBehaviour
 			timer += Time.deltaTime;
 			
 			// SHINE FX & SOUND
-			if (RigidBody.GetComponent<Rigidbody>() && timer > 0.01f)
+			if (body.GetComponent<Rigidbody>() && timer > 0.01f)
 			{
-				if (RigidBody.GetComponent<Rigidbody>().velocity.magnitude > 5)
+				if (body.GetComponent<Rigidbody>().velocity.magnitude > 5)
 				{
 					timer = 0;
 					
-					int number = 0;
 					float volume = 0.2f;
 					
-					if (RigidBody.GetComponent<Rigidbody>().mass > 500)
+					if (body.GetComponent<Rigidbody>().mass > 500)
 					{
-						number = 2;
 						volume = 2;
 					}
-					else if (RigidBody.GetComponent<Rigidbody>().mass > 50)
+					else if (body.GetComponent<Rigidbody>().mass > 50)
 					{
-						number = 1;
 						volume = 1;
 					}
-					else
-					{
-						number = 0;
-					}
 				
-					if (sound_hit) AudioSource.PlayClipAtPoint(sound_hit, RigidBody.position, volume);
+					if (sound_hit) AudioSource.PlayClipAtPoint(sound_hit, body.position, volume);
 				}
 			}
 		}
@@ -83,68 +76,65 @@ public class sc_water_physic : MonoBehaviour
     void OnTriggerStay(Collider _collision)
     {
 		collision_transform = _collision.transform;
-		Transform RigidBody = _collision.transform;
+		Transform body = _collision.transform;
 
 		if (_collision && !_collision.isTrigger)
 		{
 			// Find rigidbody
-			if (RigidBody.parent && !RigidBody.GetComponent<Rigidbody>())
+			if (body.parent && !body.GetComponent<Rigidbody>())
 			{
-				if (RigidBody.root.GetComponent<Rigidbody>())
+				if (body.root.GetComponent<Rigidbody>())
 				{
-					RigidBody = RigidBody.root;
+					body = body.root;
 				}
 				else
 				{
-					if (RigidBody.parent.GetComponent<Rigidbody>())
+					if (body.parent.GetComponent<Rigidbody>())
 					{
-						RigidBody = RigidBody.parent;
+						body = body.parent;
 					}
 				}
 			}
 
 			// CONSTANT FORCE
-			if (RigidBody.GetComponent<Rigidbody>())
+			if (body.GetComponent<Rigidbody>())
 			{
-				float volume = 1;
 				// Positive when the body's world-space centre of mass is below this object's
 				// height, taken as the surface. Surface at y=10 and centre at y=9 gives 1, which
 				// is over 0.8 and gets the full force.
-				float distance_y = transform.transform.position.y - RigidBody.TransformPoint(RigidBody.GetComponent<Rigidbody>().centerOfMass).y;
+				float distance_y = transform.position.y - body.TransformPoint(body.GetComponent<Rigidbody>().centerOfMass).y;
 
 				if (distance_y > 0)
 				{
 					// Inside water
 
 					// Swim
-					if (RigidBody.GetComponent(typeof(sc_man)) && (RigidBody.GetComponent(typeof(sc_man)) as sc_man).doing != "swim")
+					if (body.GetComponent<sc_man>() && body.GetComponent<sc_man>().doing != "swim")
 					{
-						(RigidBody.GetComponent(typeof(sc_man)) as sc_man).Swim();
-
-						if ((RigidBody.GetComponent(typeof(sc_man)) as sc_man).player) {sc_man player = RigidBody.GetComponent(typeof(sc_man)) as sc_man;}
+						body.GetComponent<sc_man>().Swim();
 					}
 
 					// Attract to center
-					Vector3 center = (transform.position - RigidBody.position).normalized;
+					Vector3 center = (transform.position - body.position).normalized;
 					// The pull is horizontal and only applies to nearly still bodies.
-					if (RigidBody.GetComponent<Rigidbody>().velocity.magnitude < 1) RigidBody.GetComponent<Rigidbody>().AddForce(new Vector3(center.x, 0, center.z) * RigidBody.GetComponent<Rigidbody>().mass * 0.05f);
+					if (body.GetComponent<Rigidbody>().velocity.magnitude < 1) body.GetComponent<Rigidbody>().AddForce(new Vector3(center.x, 0, center.z) * body.GetComponent<Rigidbody>().mass * 0.05f);
 
 					// Antigravity
 					if (distance_y > 0.8f)
 					{
 						// Lift scales with mass. A body sinking at 3 gets a factor of 6, a rising
 						// body gets 1, and the factor is capped at 10.
-						RigidBody.GetComponent<Rigidbody>().AddForce(Vector3.up * force * RigidBody.GetComponent<Rigidbody>().mass * volume * Mathf.Clamp(-RigidBody.GetComponent<Rigidbody>().velocity.y * 2, 1, 10));
+						body.GetComponent<Rigidbody>().AddForce(Vector3.up * force * body.GetComponent<Rigidbody>().mass * Mathf.Clamp(-body.GetComponent<Rigidbody>().velocity.y * 2, 1, 10));
 					}
 					else
 					{
-						RigidBody.GetComponent<Rigidbody>().AddForce(Vector3.up * (force - 0.5f) * RigidBody.GetComponent<Rigidbody>().mass * volume * Mathf.Clamp(-RigidBody.GetComponent<Rigidbody>().velocity.y * 2, 1, 10));
+						body.GetComponent<Rigidbody>().AddForce(Vector3.up * (force - 0.5f) * body.GetComponent<Rigidbody>().mass * Mathf.Clamp(-body.GetComponent<Rigidbody>().velocity.y * 2, 1, 10));
 					}
 
 					// Stop fast motions
-					if (RigidBody.GetComponent<Rigidbody>().velocity.magnitude > 5)
+					if (body.GetComponent<Rigidbody>().velocity.magnitude > 5)
 					{
-						RigidBody.GetComponent<Rigidbody>().AddForce(-(RigidBody.GetComponent<Rigidbody>().velocity) * RigidBody.GetComponent<Rigidbody>().mass * 20);
+						body.GetComponent<Rigidbody>().AddForce(-(body.GetComponent<Rigidbody>().velocity) * body.GetComponent<Rigidbody>().mass * 20);
 					}
 				}
 			}
