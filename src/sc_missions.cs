@@ -83,15 +83,15 @@ public class sc_missions : MonoBehaviour
 		// the zone cannot restart the mission.
 		if(mission_collider && !activate && mission_collider.GetComponent<sc_trigger>().collision)
 		{
-			Transform iin = mission_collider.GetComponent<sc_trigger>().collision;
+			Transform entrant = mission_collider.GetComponent<sc_trigger>().collision;
 			// A vehicle counts only when its driver is the player; otherwise the collider's root
 			// is checked as a character on foot.
-			if(iin.root.GetComponent<sc_vehicle>() && iin.root.GetComponent<sc_vehicle>().driver && iin.root.GetComponent<sc_vehicle>().driver.GetComponent<sc_man>().player)
-			iin = iin.root.GetComponent<sc_vehicle>().driver;
+			if(entrant.root.GetComponent<sc_vehicle>() && entrant.root.GetComponent<sc_vehicle>().driver && entrant.root.GetComponent<sc_vehicle>().driver.GetComponent<sc_man>().player)
+			entrant = entrant.root.GetComponent<sc_vehicle>().driver;
 			else
-			if(iin.root.GetComponent<sc_man>())
-			iin = iin.root;
-			if(iin.GetComponent<sc_man>() && iin.GetComponent<sc_man>().player)
+			if(entrant.root.GetComponent<sc_man>())
+			entrant = entrant.root;
+			if(entrant.GetComponent<sc_man>() && entrant.GetComponent<sc_man>().player)
             {
                 ActivateMission();
             }
@@ -224,19 +224,19 @@ public class sc_missions : MonoBehaviour
 	/// </summary>
 	public virtual Transform CreateObject (Transform _object, Vector3 _pos, Vector3 _rot, int _minimap)
 	{
-		Transform stran = (Transform)Instantiate(_object, _pos, Quaternion.Euler(_rot));
+		Transform created = (Transform)Instantiate(_object, _pos, Quaternion.Euler(_rot));
 		if(_minimap > 0)
-		game_sc.CreateMinimapObject(_minimap, stran, stran.position);
-		objects.Add(stran);
-		return stran;
+		game_sc.CreateMinimapObject(_minimap, created, created.position);
+		objects.Add(created);
+		return created;
 	}
 
 	/// <summary>
-	/// _skip advances and saves progress without money, sound or end message. _index advances, pays
+	/// _skip advances and saves progress without money, sound or end message. _complete advances, pays
 	/// money above zero and saves. A plain failure plays the fail sound, while a restart plays
 	/// nothing.
 	/// </summary>
-	public virtual void MissionComplate (bool _index, int _money, bool _skip, bool _restart)
+	public virtual void MissionComplate (bool _complete, int _money, bool _skip, bool _restart)
 	{
 		player.GetComponent<sc_man>().player_sc.GetComponent<sc_spawner>().RaceFlag.GetComponent<sc_raceflag>().CheckPoint.transform.position = player.GetComponent<sc_man>().player_sc.GetComponent<sc_spawner>().RaceFlag.GetComponent<sc_raceflag>().OffPoint.transform.position;
 		if(_skip)
@@ -245,7 +245,7 @@ public class sc_missions : MonoBehaviour
 			PlayerPrefs.SetInt("mission2", mission_num);
 		}
 		else
-		if(_index)
+		if(_complete)
 		{
 			mission_num ++;
 			if(_money>0)
@@ -255,7 +255,7 @@ public class sc_missions : MonoBehaviour
 			AudioSource.PlayClipAtPoint(sound_mc, transform.position, 1f);
         }
 		else
-		if(!_restart && !_index)
+		if(!_restart && !_complete)
 		{
 			if(sound_mf)
 			AudioSource.PlayClipAtPoint(sound_mf, transform.position, 1f);
@@ -269,7 +269,7 @@ public class sc_missions : MonoBehaviour
 		// MissionEnd runs after ActivateMissions, so on success it reports the number before the
 		// advance.
 		if(!_skip && !_restart)
-		MissionEnd(_index);
+		MissionEnd(_complete);
 		
 		timer = 0;
 		condition_0 = 0;
@@ -315,15 +315,15 @@ public class sc_missions : MonoBehaviour
 		have_to_restart = false;
 	}
 
-	public virtual void MissionEnd (bool _index)
+	public virtual void MissionEnd (bool _complete)
 	{
 		// During a restart the result label is not shown, though the end state is still recorded.
 		if(!have_to_restart)
 		label_1.gameObject.SetActive (true);
-		complete = _index;
+		complete = _complete;
 		misend_timer = 0;
 		mission_end = true;
-		game_sc.gameObject.SendMessage("MissionCompleteEvent", "Mission "+(_index ? mission_num - 1 : mission_num));
+		game_sc.gameObject.SendMessage("MissionCompleteEvent", "Mission "+(_complete ? mission_num - 1 : mission_num));
 	}
 	
 	/// <summary>

@@ -78,7 +78,7 @@ public class sc_player : MonoBehaviour
     private Vector2 hit_point_turret;
     private float target_distance;
     private int camera_int;
-    private string help_text2;
+    private string help_box_text;
     private string text_0;
     public string price;
     private Vector2 move_direction;
@@ -1477,9 +1477,9 @@ public class sc_player : MonoBehaviour
             {
                 GUI.Box(new Rect(100, 100, 450, 600), string.Empty);
                 GUI.color = Color.black;
-                GUI.TextArea(new Rect(110, 110, 380, 380), help_text2, this.gstyle_help);
+                GUI.TextArea(new Rect(110, 110, 380, 380), help_box_text, this.gstyle_help);
                 GUI.color = Color.white;
-                GUI.TextArea(new Rect(112, 112, 380, 380), help_text2, this.gstyle_help);
+                GUI.TextArea(new Rect(112, 112, 380, 380), help_box_text, this.gstyle_help);
                 // The help box closes after 10 seconds. It is counted in OnGUI, which can run
                 // several times per frame, so it may close sooner.
                 this.help_timer += Time.deltaTime;
@@ -1496,17 +1496,17 @@ public class sc_player : MonoBehaviour
                 sc_man man_enemy = this.enemy.GetComponent<sc_man>();
                 // The bar sits 2.2 units above the enemy root. WorldToScreenPoint puts y at the
                 // bottom of the screen, so it is flipped for GUI coordinates.
-                Vector3 _target = Camera.main.WorldToScreenPoint(this.enemy.position + new Vector3(0, 2.2f, 0));
+                Vector3 screen_point = Camera.main.WorldToScreenPoint(this.enemy.position + new Vector3(0, 2.2f, 0));
                 Vector3 pos = Camera.main.transform.InverseTransformPoint(this.enemy.position + new Vector3(0, 2.2f, 0));
                 // The bar width scales with the screen size. For example, 1920 + 1080 = 3000 / 30
                 // gives 100 pixels, and the height is a fifth of that.
-                float _healthbar = (Screen.width + Screen.height) / 30;
+                float bar_width = (Screen.width + Screen.height) / 30;
                 // A point behind the camera still projects to the screen, so z > 0 keeps the bar
                 // from drawing mirrored.
                 if (pos.z > 0) 
                 {
                     GUI.color = Color.white;
-                    GUI.DrawTexture(new Rect(_target.x - (_healthbar / 2), Screen.height - _target.y - _healthbar / 5, _healthbar, _healthbar / 5), this.tex_healthbar1);
+                    GUI.DrawTexture(new Rect(screen_point.x - (bar_width / 2), Screen.height - screen_point.y - bar_width / 5, bar_width, bar_width / 5), this.tex_healthbar1);
                     GUI.color = Color.green;
                     // The fill is green above two thirds of maximum health, yellow from one third
                     // to two thirds, and red below one third.
@@ -1523,7 +1523,7 @@ public class sc_player : MonoBehaviour
     
                     }
     
-                    GUI.DrawTexture(new Rect(_target.x - (_healthbar / 2), Screen.height - _target.y - _healthbar / 5, _healthbar / man_enemy.max_health * man_enemy.health, _healthbar / 5), this.tex_healthbar2);
+                    GUI.DrawTexture(new Rect(screen_point.x - (bar_width / 2), Screen.height - screen_point.y - bar_width / 5, bar_width / man_enemy.max_health * man_enemy.health, bar_width / 5), this.tex_healthbar2);
                 }
     
             }
@@ -1579,14 +1579,14 @@ public class sc_player : MonoBehaviour
     public virtual void HelpActive(string _text)
     {
         this.help_active = true;
-        this.help_text2 = _text;
+        this.help_box_text = _text;
         this.help_timer = 0;
     }
     
     public virtual void HelpActiveFalse()
     {
         this.help_active = false;
-        this.help_text2 = "РџСѓСЃС‚Рѕ";
+        this.help_box_text = "РџСѓСЃС‚Рѕ";
         this.help_timer = 0;
     }
     
@@ -1744,7 +1744,7 @@ public class sc_player : MonoBehaviour
     public virtual bool Aim()
     {
         Transform temp_enemy = null;
-        Transform temp_enemy2 = null;
+        Transform best_enemy = null;
         float temp_angle = 5;
         Vector3 temp_dir;
         // This must stay ahead of the fire check. Moving it below the early return would end the
@@ -1787,7 +1787,7 @@ public class sc_player : MonoBehaviour
                     if (angle_diff.x < temp_angle_player && angle_diff.y < temp_angle) 
                     {
                         temp_angle = angle_diff.y;
-                        temp_enemy2 = temp_enemy;
+                        best_enemy = temp_enemy;
                     }
     
                 }
@@ -1796,9 +1796,9 @@ public class sc_player : MonoBehaviour
     
         }
     
-        if (temp_enemy2 != null) 
+        if (best_enemy != null) 
         {
-            this.enemy = temp_enemy2;
+            this.enemy = best_enemy;
         }
     
         return false;
