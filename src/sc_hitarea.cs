@@ -26,7 +26,7 @@ public class sc_hitarea : MonoBehaviour
     {
         // Only the player's own sc_man counts, and not while seated in a vehicle, so entering or
         // leaving by car changes nothing.
-        if (_collision && (bool)_collision.GetComponent<sc_man>() && _collision.GetComponent<sc_man>().player && _collision.GetComponent<sc_man>().doing != "sit_vehicle")
+        if (_collision && _collision.GetComponent<sc_man>() && _collision.GetComponent<sc_man>().player && _collision.GetComponent<sc_man>().doing != "sit_vehicle")
         {
             int i = 0;
             Transform[] items = objects;
@@ -44,7 +44,7 @@ public class sc_hitarea : MonoBehaviour
 
     public virtual void OnTriggerExit(Collider _collision)
     {
-        if (_collision && (bool)_collision.GetComponent<sc_man>() && _collision.GetComponent<sc_man>().player && _collision.GetComponent<sc_man>().doing != "sit_vehicle")
+        if (_collision && _collision.GetComponent<sc_man>() && _collision.GetComponent<sc_man>().player && _collision.GetComponent<sc_man>().doing != "sit_vehicle")
         {
             int i = 0;
             Transform[] items = objects;

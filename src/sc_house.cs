@@ -48,7 +48,7 @@ public class sc_house : MonoBehaviour
 
     public virtual void Update()
     {
-        if ((bool)rotate_object)
+        if (rotate_object)
         {
             // Spins at 50 degrees per second whatever the frame rate, e.g. 0.02 s per frame gives
             // 1 degree.
@@ -70,7 +70,7 @@ public class sc_house : MonoBehaviour
         }
         // Only the start house keeps its car spawner active. GetInt returns 0 when the key is
         // missing, so the house with index 0 counts as the start house until one is saved.
-        if ((bool)spawn_car)
+        if (spawn_car)
         {
             if (PlayerPrefs.GetInt("start_house2") != index && spawn_car.gameObject.active)
             {
@@ -87,7 +87,7 @@ public class sc_house : MonoBehaviour
 
     public virtual void OnTriggerStay(Collider _collision)
     {
-        if (_collision && (bool)_collision.GetComponent<sc_man>() && _collision.GetComponent<sc_man>().player && _collision.GetComponent<sc_man>().doing != "sit_vehicle")
+        if (_collision && _collision.GetComponent<sc_man>() && _collision.GetComponent<sc_man>().player && _collision.GetComponent<sc_man>().doing != "sit_vehicle")
         {
             // text entries are indexed by language; slots 0 to 3 hold the buy prompt, the bought
             // message, the saved message and the save button label.
@@ -137,7 +137,7 @@ public class sc_house : MonoBehaviour
 
     public virtual void OnTriggerExit(Collider _collision)
     {
-        if (_collision && (bool)_collision.GetComponent<sc_man>() && _collision.GetComponent<sc_man>().player && _collision.GetComponent<sc_man>().doing != "sit_vehicle")
+        if (_collision && _collision.GetComponent<sc_man>() && _collision.GetComponent<sc_man>().player && _collision.GetComponent<sc_man>().doing != "sit_vehicle")
         {
             // Hides whichever prompt was shown on entry: the buy panel before purchase, the save
             // button after it.

@@ -52,7 +52,7 @@ public class sc_minimap : MonoBehaviour
         plane_depth.localScale = (new Vector3(minicam_com.orthographicSize, minicam_com.orthographicSize, minicam_com.orthographicSize)) * 20f;
         for (int i = 0; i < minimap_objects.Count; i++)
         {
-            if ((bool)minimap_objects[i] && minimap_objects[i].GetComponent<sc_minimap_object>().target == null)
+            if (minimap_objects[i] && minimap_objects[i].GetComponent<sc_minimap_object>().target == null)
             {
                 UnityEngine.Object.Destroy(minimap_objects[i].gameObject);
             }
@@ -64,7 +64,7 @@ public class sc_minimap : MonoBehaviour
         float x = minicam_com.pixelRect.x;
         // pixelRect counts from the bottom and GUI from the top. At 1080p the top edge is 1080 -
         // 539.1 - 336 ≈ 204.9.
-        float y = (float)Screen.height - minicam_com.pixelRect.y;
+        float y = Screen.height - minicam_com.pixelRect.y;
         Vector2 radarPosition = new Vector2(x, y - minicam_com.pixelRect.height);
         Vector2 radarSize = new Vector2(minicam_com.pixelRect.width, minicam_com.pixelRect.height);
         Rect radarRect = new Rect(radarPosition.x, radarPosition.y, radarSize.x, radarSize.y);
@@ -74,7 +74,7 @@ public class sc_minimap : MonoBehaviour
             for (int i = 0; i < minimap_objects.Count; i++)
             {
                 Transform target;
-                if ((bool)minimap_objects[i] && (bool)minimap_objects[i].GetComponent<sc_minimap_object>().target)
+                if (minimap_objects[i] && minimap_objects[i].GetComponent<sc_minimap_object>().target)
                 {
                     target = minimap_objects[i].GetComponent<sc_minimap_object>().target;
                     if (target.gameObject.active)
@@ -92,7 +92,7 @@ public class sc_minimap : MonoBehaviour
                             float angle = Quaternion.LookRotation(targetFlat - cameraFlat).eulerAngles.y - _camera.eulerAngles.y;
                             // Screen.width * 0.175 / 2 is half the viewport side, so the arrow
                             // turns about the radar centre.
-                            GUIUtility.RotateAroundPivot(angle, radarPosition + new Vector2((float)Screen.width * 0.175f / 2f, (float)Screen.width * 0.175f / 2f));
+                            GUIUtility.RotateAroundPivot(angle, radarPosition + new Vector2(Screen.width * 0.175f / 2f, Screen.width * 0.175f / 2f));
                             GUI.DrawTexture(radarRect, minimap_objects[i].GetComponent<sc_minimap_object>().tex_arrow);
                             // Restores the matrix so the rotation does not carry over to the next
                             // arrow or to later GUI.
@@ -111,14 +111,14 @@ public class sc_minimap : MonoBehaviour
             for (int i = 0; i < minimap_objects.Count; i++)
             {
                 // A target that already has a marker gets no second one.
-                if ((bool)minimap_objects[i] && minimap_objects[i].GetComponent<sc_minimap_object>().target == _object)
+                if (minimap_objects[i] && minimap_objects[i].GetComponent<sc_minimap_object>().target == _object)
                 {
                     return false;
                 }
             }
         }
         Transform marker = Instantiate<Transform>(minimap_object[_num]);
-        if ((bool)_object)
+        if (_object)
         {
             marker.GetComponent<sc_minimap_object>().target = _object;
         }
@@ -135,13 +135,13 @@ public class sc_minimap : MonoBehaviour
 
     public virtual void DeleteMinimapObject(Transform _object, Transform _minimap_object)
     {
-        if ((bool)_object)
+        if (_object)
         {
             if (minimap_objects.Count > 0)
             {
                 for (int i = 0; i < minimap_objects.Count; i++)
                 {
-                    if ((bool)minimap_objects[i] && minimap_objects[i].GetComponent<sc_minimap_object>().target == _object)
+                    if (minimap_objects[i] && minimap_objects[i].GetComponent<sc_minimap_object>().target == _object)
                     {
                         UnityEngine.Object.Destroy(minimap_objects[i].gameObject);
                         minimap_objects.RemoveAt(i);
@@ -149,7 +149,7 @@ public class sc_minimap : MonoBehaviour
                 }
             }
         }
-        else if ((bool)_minimap_object)
+        else if (_minimap_object)
         {
             minimap_objects.Remove(_minimap_object);
             UnityEngine.Object.Destroy(_minimap_object.gameObject);
@@ -162,7 +162,7 @@ public class sc_minimap : MonoBehaviour
         {
             for (int i = 0; i < minimap_objects.Count; i++)
             {
-                if ((bool)minimap_objects[i])
+                if (minimap_objects[i])
                 {
                     // Entries that are already destroyed are skipped; the list is cleared either
                     // way.
